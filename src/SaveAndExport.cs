@@ -69,9 +69,9 @@ public class SaveAndExport : MonoBehaviour
         ImagePrefixe = System.DateTime.Now.ToString("yyyy-MM-dd-HH-mm-ss") + "-";
         if (File.Exists((Application.dataPath + "/../gp.lock")))
         {
-            // In gp.lock mode the images go to a per-user LocalLow folder, built from the user
-            // name.
-            var QualisysResultFolderPath = "C:/Users/" + Environment.UserName + "/AppData/LocalLow/Solvira/GPData/Images/";
+            // In gp.lock mode the images go to a per-user LocalLow folder, below the user's profile
+            // folder.
+            var QualisysResultFolderPath = Environment.GetFolderPath(Environment.SpecialFolder.UserProfile) + "/AppData/LocalLow/Solvira/GPData/Images/";
             try
             {
                 if (!Directory.Exists(QualisysResultFolderPath))

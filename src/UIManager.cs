@@ -154,8 +154,7 @@ public class UIManager : MonoBehaviour
     public void UpdateUIImages()
     {
         // Colour input is share of total times coef; the gradient is sampled at 0 to 1. A zero
-        // total gives NaN here, which Clamp01 does not turn into a number, so the colour comes
-        // from how Evaluate handles NaN.
+        // total gives NaN here, which ToColor and ToColorDetailed sample as a share of 0.
         DetailedLeft_FrontLeftCorner.color = ToColorDetailed(coef * GameManager.Data.weight_Left_FrontLeft / GameManager.Data.GetTotalWeight() + detailedViewAdditionner);
         DetailedLeft_FrontRightCorner.color = ToColorDetailed(coef * GameManager.Data.weight_Left_FrontRight / GameManager.Data.GetTotalWeight() + detailedViewAdditionner);
         DetailedLeft_RearLeftCorner.color = ToColorDetailed(coef * GameManager.Data.weight_Left_RearLeft / GameManager.Data.GetTotalWeight() + detailedViewAdditionner);
@@ -195,12 +194,12 @@ public class UIManager : MonoBehaviour
 
     private Color ToColor(float weight)
     {
-        return WeightToColorGradient.Evaluate(Mathf.Clamp01(weight));
+        return WeightToColorGradient.Evaluate(Mathf.Clamp01(float.IsNaN(weight) ? 0f : weight));
     }
 
     private Color ToColorDetailed(float weight)
     {
-        return DetailedWeightToColorGradient.Evaluate(Mathf.Clamp01(weight));
+        return DetailedWeightToColorGradient.Evaluate(Mathf.Clamp01(float.IsNaN(weight) ? 0f : weight));
     }
 
     public void SetDisplay(DataDisplay newDisplay)

@@ -85,7 +85,8 @@ public class UserInformations
 
     public override int GetHashCode()
     {
-        // XOR-combines the fields Equals compares, so equal records hash alike.
-        return LastName.GetHashCode() ^ FirstName.GetHashCode() ^ Address.GetHashCode() ^ City.GetHashCode() ^ ZipCode.GetHashCode() ^ Mail.GetHashCode() ^ PhoneNumber.GetHashCode();
+        // XOR-combines the fields Equals compares, so equal records hash alike; a null field counts
+        // as 0, as Equals accepts it.
+        return (LastName?.GetHashCode() ?? 0) ^ (FirstName?.GetHashCode() ?? 0) ^ (Address?.GetHashCode() ?? 0) ^ (City?.GetHashCode() ?? 0) ^ ZipCode.GetHashCode() ^ (Mail?.GetHashCode() ?? 0) ^ (PhoneNumber?.GetHashCode() ?? 0);
     }
 }

@@ -175,7 +175,7 @@ public class JobTests : SceneTest
         Player.Click(Scene.Game.StopAndSaveCurrentValues);
         Run(0.8f);
         Assert.Equal(0f, Scene.Notifications.NotificationSuccessGPPanel.anchoredPosition.y);
-        Assert.Equal(3, Directory.GetFiles(Path.Combine(Folder, "C:/Users", Environment.UserName, "AppData/LocalLow/Solvira/GPData/Images"), SaveAndExport.ImagePrefixe + "*.png").Length);
+        Assert.Equal(3, Directory.GetFiles(Path.Combine(Folder, "AppData/LocalLow/Solvira/GPData/Images"), SaveAndExport.ImagePrefixe + "*.png").Length);
         Assert.False(Directory.Exists(Path.Combine(Folder, "Documents/Solvira")));
 
         Player.Click(Scene.Quit.Quit);
