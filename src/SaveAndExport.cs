@@ -49,6 +49,7 @@ public class SaveAndExport : MonoBehaviour
         yield return new WaitForEndOfFrame();
     }
 
+    // The caller destroys the texture once its PNG is written.
     private Texture2D RenderTextureToTexture2D(RenderTexture renderTexture)
     {
         // ReadPixels reads from RenderTexture.active, so it must be set first; it is left set
@@ -84,9 +85,15 @@ public class SaveAndExport : MonoBehaviour
                 Debug.LogError(exception.Message);
             }
 
-            File.WriteAllBytes((QualisysResultFolderPath + "/" + ImagePrefixe + AnteriorPosteriorName + ImageSuffixe), RenderTextureToTexture2D(AnteriorPosteriorRenderTexture).EncodeToPNG());
-            File.WriteAllBytes((QualisysResultFolderPath + "/" + ImagePrefixe + MedioLateralName + ImageSuffixe), RenderTextureToTexture2D(MedioLateralRenderTexture).EncodeToPNG());
-            File.WriteAllBytes((QualisysResultFolderPath + "/" + ImagePrefixe + DetailedName + ImageSuffixe), RenderTextureToTexture2D(DetailedRenderTexture).EncodeToPNG());
+            Texture2D anteriorPosterior = RenderTextureToTexture2D(AnteriorPosteriorRenderTexture);
+            File.WriteAllBytes((QualisysResultFolderPath + "/" + ImagePrefixe + AnteriorPosteriorName + ImageSuffixe), anteriorPosterior.EncodeToPNG());
+            Destroy(anteriorPosterior);
+            Texture2D medioLateral = RenderTextureToTexture2D(MedioLateralRenderTexture);
+            File.WriteAllBytes((QualisysResultFolderPath + "/" + ImagePrefixe + MedioLateralName + ImageSuffixe), medioLateral.EncodeToPNG());
+            Destroy(medioLateral);
+            Texture2D detailed = RenderTextureToTexture2D(DetailedRenderTexture);
+            File.WriteAllBytes((QualisysResultFolderPath + "/" + ImagePrefixe + DetailedName + ImageSuffixe), detailed.EncodeToPNG());
+            Destroy(detailed);
         }
         else
         {
@@ -110,9 +117,15 @@ public class SaveAndExport : MonoBehaviour
                 NotificationManager.instance.DisplayErrorNotification();
             }
 
-            File.WriteAllBytes((documentFolder + "/" + ImagePrefixe + AnteriorPosteriorName + ImageSuffixe), RenderTextureToTexture2D(AnteriorPosteriorRenderTexture).EncodeToPNG());
-            File.WriteAllBytes((documentFolder + "/" + ImagePrefixe + MedioLateralName + ImageSuffixe), RenderTextureToTexture2D(MedioLateralRenderTexture).EncodeToPNG());
-            File.WriteAllBytes((documentFolder + "/" + ImagePrefixe + DetailedName + ImageSuffixe), RenderTextureToTexture2D(DetailedRenderTexture).EncodeToPNG());
+            Texture2D anteriorPosterior = RenderTextureToTexture2D(AnteriorPosteriorRenderTexture);
+            File.WriteAllBytes((documentFolder + "/" + ImagePrefixe + AnteriorPosteriorName + ImageSuffixe), anteriorPosterior.EncodeToPNG());
+            Destroy(anteriorPosterior);
+            Texture2D medioLateral = RenderTextureToTexture2D(MedioLateralRenderTexture);
+            File.WriteAllBytes((documentFolder + "/" + ImagePrefixe + MedioLateralName + ImageSuffixe), medioLateral.EncodeToPNG());
+            Destroy(medioLateral);
+            Texture2D detailed = RenderTextureToTexture2D(DetailedRenderTexture);
+            File.WriteAllBytes((documentFolder + "/" + ImagePrefixe + DetailedName + ImageSuffixe), detailed.EncodeToPNG());
+            Destroy(detailed);
         }
         NotificationManager.instance.DisplaySuccessNotification();
     }
