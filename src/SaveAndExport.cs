@@ -49,7 +49,6 @@ public class SaveAndExport : MonoBehaviour
         yield return new WaitForEndOfFrame();
     }
 
-    // The caller destroys the texture once its PNG is written.
     private Texture2D RenderTextureToTexture2D(RenderTexture renderTexture)
     {
         // ReadPixels reads from RenderTexture.active, so it must be set first; it is left set
@@ -61,6 +60,14 @@ public class SaveAndExport : MonoBehaviour
         texture2D.ReadPixels(new Rect(0, 0, renderTexture.width, renderTexture.height), 0, 0);
         texture2D.Apply();
         return texture2D;
+    }
+
+    // Writes the render texture to path as a PNG, then destroys the texture it was copied into.
+    private void WriteToPNG(RenderTexture renderTexture, string path)
+    {
+        Texture2D texture2D = RenderTextureToTexture2D(renderTexture);
+        File.WriteAllBytes(path, texture2D.EncodeToPNG());
+        Destroy(texture2D);
     }
 
     public void ExportToPNG()
@@ -85,15 +92,9 @@ public class SaveAndExport : MonoBehaviour
                 Debug.LogError(exception.Message);
             }
 
-            Texture2D anteriorPosterior = RenderTextureToTexture2D(AnteriorPosteriorRenderTexture);
-            File.WriteAllBytes((QualisysResultFolderPath + "/" + ImagePrefixe + AnteriorPosteriorName + ImageSuffixe), anteriorPosterior.EncodeToPNG());
-            Destroy(anteriorPosterior);
-            Texture2D medioLateral = RenderTextureToTexture2D(MedioLateralRenderTexture);
-            File.WriteAllBytes((QualisysResultFolderPath + "/" + ImagePrefixe + MedioLateralName + ImageSuffixe), medioLateral.EncodeToPNG());
-            Destroy(medioLateral);
-            Texture2D detailed = RenderTextureToTexture2D(DetailedRenderTexture);
-            File.WriteAllBytes((QualisysResultFolderPath + "/" + ImagePrefixe + DetailedName + ImageSuffixe), detailed.EncodeToPNG());
-            Destroy(detailed);
+            WriteToPNG(AnteriorPosteriorRenderTexture, (QualisysResultFolderPath + "/" + ImagePrefixe + AnteriorPosteriorName + ImageSuffixe));
+            WriteToPNG(MedioLateralRenderTexture, (QualisysResultFolderPath + "/" + ImagePrefixe + MedioLateralName + ImageSuffixe));
+            WriteToPNG(DetailedRenderTexture, (QualisysResultFolderPath + "/" + ImagePrefixe + DetailedName + ImageSuffixe));
         }
         else
         {
@@ -117,15 +118,9 @@ public class SaveAndExport : MonoBehaviour
                 NotificationManager.instance.DisplayErrorNotification();
             }
 
-            Texture2D anteriorPosterior = RenderTextureToTexture2D(AnteriorPosteriorRenderTexture);
-            File.WriteAllBytes((documentFolder + "/" + ImagePrefixe + AnteriorPosteriorName + ImageSuffixe), anteriorPosterior.EncodeToPNG());
-            Destroy(anteriorPosterior);
-            Texture2D medioLateral = RenderTextureToTexture2D(MedioLateralRenderTexture);
-            File.WriteAllBytes((documentFolder + "/" + ImagePrefixe + MedioLateralName + ImageSuffixe), medioLateral.EncodeToPNG());
-            Destroy(medioLateral);
-            Texture2D detailed = RenderTextureToTexture2D(DetailedRenderTexture);
-            File.WriteAllBytes((documentFolder + "/" + ImagePrefixe + DetailedName + ImageSuffixe), detailed.EncodeToPNG());
-            Destroy(detailed);
+            WriteToPNG(AnteriorPosteriorRenderTexture, (documentFolder + "/" + ImagePrefixe + AnteriorPosteriorName + ImageSuffixe));
+            WriteToPNG(MedioLateralRenderTexture, (documentFolder + "/" + ImagePrefixe + MedioLateralName + ImageSuffixe));
+            WriteToPNG(DetailedRenderTexture, (documentFolder + "/" + ImagePrefixe + DetailedName + ImageSuffixe));
         }
         NotificationManager.instance.DisplaySuccessNotification();
     }
