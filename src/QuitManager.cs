@@ -48,8 +48,8 @@ public class QuitManager : MonoBehaviour
     {
         //Retrieving the default list to have a better code style
         var defValues = new DictionaryStringString();
-        int statusType = (int)ParameterStatusType.NORMAL_GRAY;
-        int guiType = (int)ParameterUIComponentType.TEXT;
+        var statusType = ParameterStatusType.NORMAL_GRAY;
+        var guiType = ParameterUIComponentType.TEXT;
         string samDataPathFr = "none";
         string samDataPathEn = "";
         string calculatedDataPathFr = "";
@@ -58,7 +58,7 @@ public class QuitManager : MonoBehaviour
         List<Object> componentList = new List<Object> { null, textComponment};
 
         //Create a result parameter
-        var visualResultParameter = new CommunicationParameter(defValues, (ParameterStatusType)statusType, (ParameterUIComponentType)guiType, samDataPathFr, null, samDataPathEn, calculatedDataPathFr, componentList, null, true, AParameter.Type.RESULTPARAMETER, "", " %", false, 100);
+        var visualResultParameter = new CommunicationParameter(defValues, statusType, guiType, samDataPathFr, null, samDataPathEn, calculatedDataPathFr, componentList, null, true, AParameter.Type.RESULTPARAMETER, "", " %", false, 100);
 
         //Setting the name in english and french
         visualResultParameter.Name["French"] = nameFR;
