@@ -8,7 +8,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// One test a job of shared/jobs.md, through the scene as the start builds it.
+/// One test for each thing the program does, through the scene as the start builds it.
 /// </summary>
 public class JobTests : SceneTest
 {
